@@ -76,8 +76,8 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
         {
             // The ES_ and VL_ prefixes themselves are stored as keys. Add throws on a duplicate
             // key, so this method must only run on dictionaries that LoadESAndVL has just created.
-            svESList.Add(AFDXConstValueHelper.ES_, AFDXConstValueHelper.ES_);
-            svVLList.Add(AFDXConstValueHelper.VL_, AFDXConstValueHelper.VL_);
+            svESList.Add(Utils.kSysVarKeyWordES_, Utils.kSysVarKeyWordES_);
+            svVLList.Add(Utils.kSysVarKeyWordVL_, Utils.kSysVarKeyWordVL_);
             uint sourceIPAddress;
             string svESName, inputESName, tmpName, inputVLName, svVLName;
 
@@ -92,7 +92,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                 // The ES key is built from the upper and lower byte of that 16-bit value, so
                 // 0x0102 becomes ES_ plus "1", the underline separator, and "2". The tooltip
                 // lookup compares this key with the namespace text shown in the tree.
-                svESName = AFDXConstValueHelper.ES_ + (sourceIPAddress >> 8) + AFDXConstValueHelper.UnderLine + (sourceIPAddress & 0xFF);
+                svESName = Utils.kSysVarKeyWordES_ + (sourceIPAddress >> 8) + Utils.kSysVarKeyWordUnderLine + (sourceIPAddress & 0xFF);
                 inputESName = es.Key.ToLower().Equals("<unknown>") ? "":es.Key;
 
                 tmpName = "";
@@ -117,7 +117,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             {
                 // The VL key comes from the hash code of the dictionary key. Two links whose hash
                 // codes collide share one entry, and the later one takes its name.
-                svVLName = AFDXConstValueHelper.VL_ + vl.Key.GetHashCode();
+                svVLName = Utils.kSysVarKeyWordVL_ + vl.Key.GetHashCode();
                 inputVLName = vl.Value.Name;
 
                 tmpName = "";
@@ -165,12 +165,12 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                         // Namespace names shorter than the AFDX prefix make Substring throw, so
                         // every channel namespace under _Statistics is expected to begin with that
                         // prefix.
-                        if (int.TryParse(nSpace.Name.Substring(AFDXConstValueHelper.AFDX.Length), out channelId))
+                        if (int.TryParse(nSpace.Name.Substring(Utils.kSysVarKeyWordChannel.Length), out channelId))
                         {
                             INamespace channelSysVarNamespace = nSpace;
                             foreach (var nNSpace in channelSysVarNamespace.Subnamespaces)
                             {
-                                if (nNSpace.Name.StartsWith(AFDXConstValueHelper.ES_))
+                                if (nNSpace.Name.StartsWith(Utils.kSysVarKeyWordES_))
                                 {
                                     // Variables that already exist but are not in the data model
                                     // are added with an empty name. The tooltip then shows the
@@ -182,13 +182,13 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                                     var esSpace = nNSpace;
                                     foreach (var vNSpace in esSpace.Subnamespaces)
                                     {
-                                        if (vNSpace.Name.StartsWith(AFDXConstValueHelper.VL_) && !svVLList.ContainsKey(vNSpace.Name))
+                                        if (vNSpace.Name.StartsWith(Utils.kSysVarKeyWordVL_) && !svVLList.ContainsKey(vNSpace.Name))
                                         {
                                             svVLList.Add(vNSpace.Name, "");
                                         }
                                     }
                                 }
-                                else if (nNSpace.Name.StartsWith(AFDXConstValueHelper.VL_) && !svESList.ContainsKey(nNSpace.Name))
+                                else if (nNSpace.Name.StartsWith(Utils.kSysVarKeyWordVL_) && !svESList.ContainsKey(nNSpace.Name))
                                 {
                                     svESList.Add(nNSpace.Name, "");
                                 }
@@ -488,7 +488,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                             // channelId is not used beyond the parse. The parse only acts as a
                             // filter that keeps namespaces named with the AFDX prefix plus a
                             // number.
-                            if (int.TryParse(nSpace.Name.Substring(AFDXConstValueHelper.AFDX.Length), out channelId))
+                            if (int.TryParse(nSpace.Name.Substring(Utils.kSysVarKeyWordChannel.Length), out channelId))
                             {
                                 INamespace channelSysVarNamespace = nSpace;
                                 // load system variables to tree ,the node in tree should contains the information of a sysvar

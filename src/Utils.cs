@@ -29,6 +29,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
         internal const String kSysVarKeyWordChannel = "AFDX"; // Set Channel Id
         internal const String kSysVarKeyWordVL_ = "VL_";
         internal const String kSysVarKeyWordES_ = "ES_";
+        internal const String kSysVarKeyWordUnderLine = "_";
         internal static readonly ReadOnlyCollection<String> kObsoleteNamespace = new ReadOnlyCollection<String>(
                                                                                     new String[] {@"\fr",@"\Load",@"\byte"
                                                                                                  ,"::fr","::Load","::byte" });

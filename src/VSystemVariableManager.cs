@@ -141,5 +141,4 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
 
 
     public delegate void defineSVEventHandler();
-    public delegate void undefineSVEventHandler();
 }
