@@ -312,6 +312,15 @@ namespace Vector.CANalyzer.ExtendedSandGrid
             }
         }
 
+        /// <summary>
+        /// Drags the data while a mouse button is held. With no button held there is nothing to
+        /// drag with, so it returns at once instead of waiting for the next click.
+        /// </summary>
+        public new DragDropEffects DoDragDrop(object data, DragDropEffects allowedEffects)
+        {
+            return MouseButtons == MouseButtons.None ? DragDropEffects.None : base.DoDragDrop(data, allowedEffects);
+        }
+
         #endregion
 
         #region Layout
