@@ -802,6 +802,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             {
                 components.Dispose();
             }
+            AFDXVLCreateSysVarDlg.DefineSVEventHandler -= ReloadSysVarTree;
             base.Dispose(disposing);
         }
 
@@ -896,7 +897,6 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             // buttonOK
             // 
             resources.ApplyResources(this.buttonOK, "buttonOK");
-            this.buttonOK.DialogResult = DialogResult.OK;
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.UseVisualStyleBackColor = true;
             this.buttonOK.Click += new EventHandler(this.ButtonOK_Click);
