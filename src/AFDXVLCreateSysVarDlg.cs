@@ -230,8 +230,9 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
 
         private void BtnOK_Click(object sender, EventArgs e)
         {
-            // OK creates the previewed variable only when Apply would be allowed.
-            if (btnApply.Enabled)
+            // OK creates the previewed variable only when Apply would be allowed; invalid input
+            // goes to AddNewSV as well, which reports it.
+            if (btnApply.Enabled || !IsComposedSysVarValid())
             {
                 AddNewSV();
             }
