@@ -278,13 +278,9 @@ namespace Vector.CANalyzer.Serialization
     {
         public VersionableAttribute(int major, int minor, int build)
         {
-            Major = major;
-            Minor = minor;
-            Build = build;
+            Version = new SerializationVersion(major, minor, build);
         }
 
-        public int Major { get; }
-        public int Minor { get; }
-        public int Build { get; }
+        public SerializationVersion Version { get; }
     }
 }

@@ -77,7 +77,7 @@ namespace HostStandIn
                 }
             }
             VersionableAttribute version = (VersionableAttribute)Attribute.GetCustomAttribute(component.GetType(), typeof(VersionableAttribute));
-            entries[VersionEntry] = version == null ? new SerializationVersion(0, 0, 0) : new SerializationVersion(version.Major, version.Minor, version.Build);
+            entries[VersionEntry] = version == null ? new SerializationVersion(0, 0, 0) : version.Version;
             using (FileStream stream = File.Create(path))
             {
                 new BinaryFormatter().Serialize(stream, entries);
