@@ -78,8 +78,6 @@ namespace HostStandIn
     {
         public List<SymbolSelectionItem> Items { get; } = new List<SymbolSelectionItem>();
 
-        public bool IsDisposed { get; private set; }
-
         public void AddSymbolicData(SymbolSelectionItem item, object data)
         {
             Items.Add(item);
@@ -93,7 +91,7 @@ namespace HostStandIn
 
         public void Dispose()
         {
-            IsDisposed = true;
+            Items.Clear();
         }
     }
 }

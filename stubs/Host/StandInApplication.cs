@@ -71,13 +71,6 @@ namespace HostStandIn
         /// <summary>The help pages asked for.</summary>
         public List<uint> HelpPages { get; } = new List<uint>();
 
-        /// <summary>The keys passed on by KeyDown and KeyUp.</summary>
-        public List<Keys> KeysDown { get; } = new List<Keys>();
-        public List<Keys> KeysUp { get; } = new List<Keys>();
-
-        /// <summary>The IAFDXApplication notifications ("added PATH", "removed PATH", "namespace removed PATH").</summary>
-        public List<string> AFDXNotifications { get; } = new List<string>();
-
         #endregion
 
         #region Host actions
@@ -121,13 +114,11 @@ namespace HostStandIn
         public void KeyDown(object sender, KeyEventArgs e)
         {
             Console.WriteLine("KeyDown " + e.KeyData);
-            KeysDown.Add(e.KeyData);
         }
 
         public void KeyUp(object sender, KeyEventArgs e)
         {
             Console.WriteLine("KeyUp " + e.KeyData);
-            KeysUp.Add(e.KeyData);
         }
 
         IConfiguration Vector.CANalyzer.IApplication.Configuration => Configuration;
@@ -149,17 +140,17 @@ namespace HostStandIn
 
         public void VLNamespaceRemoved(string path)
         {
-            AFDXNotifications.Add("namespace removed " + path);
+            Console.WriteLine("Namespace removed: " + path);
         }
 
         public void VLSysVarRemoved(string path)
         {
-            AFDXNotifications.Add("removed " + path);
+            Console.WriteLine("Variable removed: " + path);
         }
 
         public void VLSysVarAdded(string fullPath)
         {
-            AFDXNotifications.Add("added " + fullPath);
+            Console.WriteLine("Variable added: " + fullPath);
         }
 
         #endregion

@@ -239,8 +239,6 @@ namespace HostStandIn
 
         public bool Activated { get; private set; } = true;
 
-        public bool IsDisposed { get; private set; }
-
         /// <summary>All channels for 0, else the one channel.</summary>
         public List<IChannelStatistics> GetStatisticsData(uint channel)
         {
@@ -266,9 +264,10 @@ namespace HostStandIn
             ActivatedChanged?.Invoke(this, new IRuntimeHook.FunctionBlockActivatedChangedEventArgs(activated));
         }
 
+        /// <summary>Drops the listeners of ActivatedChanged.</summary>
         public void Dispose()
         {
-            IsDisposed = true;
+            ActivatedChanged = null;
         }
     }
 }
