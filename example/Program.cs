@@ -28,7 +28,6 @@ namespace ExampleHost
         public HostWindow(StandInApplication application)
         {
             App = application;
-            Text = "Example host";
             Width = 1000;
             Height = 650;
 
@@ -38,6 +37,14 @@ namespace ExampleHost
             moHexadecimalItem.Click += (s, e) => SetOptions(moSymbolicItem.Checked, moHexadecimalItem.Checked);
             moDeactivateItem.Click += (s, e) => SetDeactivated(moDeactivateItem.Checked);
             moActiveItem.Click += (s, e) => SetFunctionBlockActive(moActiveItem.Checked);
+            KeyPreview = true;
+            KeyDown += (s, e) =>
+            {
+                if (e.KeyCode == Keys.F1)
+                {
+                    ((IMeasurementClient)Monitor).HelpRequested();
+                }
+            };
             ToolStripMenuItem saveItem = new ToolStripMenuItem("Save...", null, (s, e) => AskPath(new SaveFileDialog(), Save));
             ToolStripMenuItem openItem = new ToolStripMenuItem("Open...", null, (s, e) => AskPath(new OpenFileDialog(), Open));
             ToolStripMenuItem reloadItem = new ToolStripMenuItem("Reload channel names", null, (s, e) => App.ReloadChannelNames());
@@ -129,6 +136,7 @@ namespace ExampleHost
         private void ShowMonitor(StatisticsMonitor monitor)
         {
             Monitor = monitor;
+            Text = Monitor.Control.Text;
             Monitor.Control.Dock = DockStyle.Fill;
             Controls.Add(Monitor.Control);
             Monitor.Control.BringToFront();
