@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using Vector.CANalyzer;
@@ -216,7 +217,7 @@ namespace AFDXStatisticsMonitor.Tests
             using (HostSession session = new HostSession())
             {
                 F1(session.Control);
-                ((IMeasurementClient)session.Monitor).HelpRequested();
+                Key(session.Grid, Keys.F1);
                 InDialog<ConfigForm>(dialog =>
                 {
                     HostSession.Press(dialog, "helpButton");
@@ -331,11 +332,17 @@ namespace AFDXStatisticsMonitor.Tests
             return session.Field<Label>("lblSysVar", dialog).Text;
         }
 
-        /// <summary>Presses a key in a control the way the message loop passes it on (ProcessCmdKey first).</summary>
+        /// <summary>
+        /// Presses a key in a control the way the message loop passes it on: ProcessCmdKey first, then,
+        /// if that leaves it, the control's window procedure (where the form's key preview sees it).
+        /// </summary>
         private static void Key(Control target, Keys key)
         {
             Message message = Message.Create(target.Handle, 0x100, (IntPtr)(int)key, IntPtr.Zero);
-            target.PreProcessMessage(ref message);
+            if (!target.PreProcessMessage(ref message))
+            {
+                typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { message });
+            }
             Application.DoEvents();
         }
 

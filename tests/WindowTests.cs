@@ -15,6 +15,7 @@ namespace AFDXStatisticsMonitor.Tests
                 Assert.Equal(new[] { "Statistic", "Current", "Min", "Max", "Average", "Deviation" },
                     session.Grid.Columns.Select(c => c.HeaderText));
                 Assert.False(string.IsNullOrEmpty(session.Control.Text));
+                Assert.Equal(session.Control.Text, session.Window.Text);
                 Assert.Same(session.Monitor.Hook, session.Monitor.RuntimeHook);
                 IMeasurementSetupButtonClient buttons = session.Monitor;
                 Assert.Equal(0, buttons.NumberOfAdditionalButtons);
