@@ -91,12 +91,6 @@ value 2 FlightControl 10 Total 1180 0 1180 590 340.6
             return Grid.FlatRows.Select(r => new string(' ', r.IndentationLevel) + r.Cells[0].Text).ToList();
         }
 
-        /// <summary>The first row with this name, at any level.</summary>
-        internal GridRow Row(string name)
-        {
-            return Grid.FlatRows.First(r => r.Cells[0].Text == name);
-        }
-
         /// <summary>The cell texts of a row.</summary>
         internal static List<string> Texts(GridRow row)
         {

@@ -55,32 +55,18 @@ namespace Vector.CANoe.SystemVariables
     /// <summary>Everything needed to define one system variable.</summary>
     public class SVDefinitionParameter
     {
+        /// <remarks>The store keeps only the path; nothing here reads the other settings.</remarks>
         public SVDefinitionParameter(string fullPath, AnlyzLocalType localType, bool readOnly, ulong handle, double min, double max, double? initialValue)
         {
             FullPath = fullPath;
-            LocalType = localType;
-            ReadOnly = readOnly;
-            Handle = handle;
-            DataType = SVDataType.SVDataTypeDouble;
-            Min = min;
-            Max = max;
-            InitialValue = initialValue;
         }
 
         public SVDefinitionParameter(string fullPath, AnlyzLocalType localType, bool readOnly, ulong handle, int min, int max, int? initialValue)
-            : this(fullPath, localType, readOnly, handle, (double)min, max, initialValue)
         {
-            DataType = SVDataType.SVDataTypeInteger;
+            FullPath = fullPath;
         }
 
         public string FullPath { get; }
-        public AnlyzLocalType LocalType { get; }
-        public bool ReadOnly { get; }
-        public ulong Handle { get; }
-        public SVDataType DataType { get; }
-        public double Min { get; }
-        public double Max { get; }
-        public double? InitialValue { get; }
         public string Comment { get; set; }
         public string Unit { get; set; }
     }

@@ -69,9 +69,6 @@ namespace HostStandIn
 
         #region ISVStatisticValues
 
-        /// <summary>True after DefineSV, false after UndefineSV.</summary>
-        public bool SVDefined { get; private set; }
-
         public string GetSVFullPath()
         {
             return moSVPath;
@@ -79,12 +76,12 @@ namespace HostStandIn
 
         public void DefineSV()
         {
-            SVDefined = true;
+            Console.WriteLine("Statistic variable defined: " + moSVPath);
         }
 
         public void UndefineSV()
         {
-            SVDefined = false;
+            Console.WriteLine("Statistic variable undefined: " + moSVPath);
         }
 
         #endregion
