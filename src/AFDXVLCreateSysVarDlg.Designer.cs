@@ -17,6 +17,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             {
                 components.Dispose();
             }
+            AFDXVLSysVarManagerDlg.UndefineSVEventHandler -= GetSysVarPreview;
             base.Dispose(disposing);
         }
 

@@ -802,6 +802,10 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             {
                 components.Dispose();
             }
+            if (disposing && mAFDXVLCreateSysVarDlg != null)
+            {
+                mAFDXVLCreateSysVarDlg.Dispose();
+            }
             AFDXVLCreateSysVarDlg.DefineSVEventHandler -= ReloadSysVarTree;
             base.Dispose(disposing);
         }

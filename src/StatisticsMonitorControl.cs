@@ -2730,6 +2730,8 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
 					components.Dispose();
 				}
 			}
+			AFDXVLSysVarManagerDlg.UndefineSVEventHandler -= UpdateStatistics;
+			AFDXVLCreateSysVarDlg.DefineSVEventHandler -= UpdateStatistics;
 			base.Dispose( disposing );
 		}
 

@@ -132,6 +132,7 @@ namespace AFDXStatisticsMonitor.Tests
                     }, () => Key(tree, Keys.Insert));
                     HostSession.Press(manager, "buttonOK");
                 }, () => session.Click("sysVarMgrDlgToolStripButton"));
+                Assert.DoesNotContain(Listeners(), l => l is Form);
 
                 string[] created = { "_Statistics::AFDX1::ES_1_2::VL_10::Rate", "_Statistics::AFDX1::ES_3_4::VL_77::Rate" };
                 Assert.Equal(created.Concat(new[] { "_Statistics::AFDX1::ES_1_2::VL_10::Total" }).OrderBy(p => p, StringComparer.Ordinal),
@@ -173,7 +174,9 @@ namespace AFDXStatisticsMonitor.Tests
                 session.Grid.Columns[0].Width = 222;
                 string widths = session.Control.ColumnWidths;
                 session.Window.Save(path);
+                Control closed = session.Control;
                 session.Window.Open(path);
+                Assert.DoesNotContain(closed, Listeners());
                 Assert.Equal(2500u, session.Monitor.TimerValue);
                 Assert.False(statistic("Total").Show);
                 Assert.True(statistic("Rate").Expanded);
@@ -344,6 +347,14 @@ namespace AFDXStatisticsMonitor.Tests
                 typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { message });
             }
             Application.DoEvents();
+        }
+
+        /// <summary>What the dialogs' static events call.</summary>
+        private static IEnumerable<object> Listeners()
+        {
+            return new[] { typeof(AFDXVLSysVarManagerDlg).GetField("UndefineSVEventHandler", BindingFlags.Static | BindingFlags.NonPublic),
+                typeof(AFDXVLCreateSysVarDlg).GetField("DefineSVEventHandler", BindingFlags.Static | BindingFlags.NonPublic) }
+                .Select(f => (Delegate)f.GetValue(null)).Where(d => d != null).SelectMany(d => d.GetInvocationList()).Select(d => d.Target);
         }
 
         private static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
