@@ -96,11 +96,11 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                 inputESName = es.Key.ToLower().Equals("<unknown>") ? "":es.Key;
 
                 tmpName = "";
-                // A key that already exists is replaced only when its stored name is not
-                // "<unknown>", so a stored "<unknown>" name is never replaced here.
+                // A key that already exists takes the later equipment's name only when that one
+                // is known, so a known name is never replaced by the empty "<unknown>" one.
                 if (svESList.TryGetValue(svESName, out tmpName))
                 {
-                    if (!tmpName.ToLower().Equals("<unknown>"))
+                    if (inputESName.Length > 0)
                     {
                         svESList.Remove(svESName);
                         svESList.Add(svESName, inputESName);
@@ -188,9 +188,9 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                                         }
                                     }
                                 }
-                                else if (nNSpace.Name.StartsWith(Utils.kSysVarKeyWordVL_) && !svESList.ContainsKey(nNSpace.Name))
+                                else if (nNSpace.Name.StartsWith(Utils.kSysVarKeyWordVL_) && !svVLList.ContainsKey(nNSpace.Name))
                                 {
-                                    svESList.Add(nNSpace.Name, "");
+                                    svVLList.Add(nNSpace.Name, "");
                                 }
                             }
                         }
