@@ -31,9 +31,9 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                 // checked; without it adjacent matches would be skipped.
                 for (int i = 0; i < mListForClipboard.Count; i++)
                 {
-                    // StartsWith is a plain prefix test, so every path beginning with the
-                    // namespace text is dropped from the pending list.
-                    if (mListForClipboard.ElementAt(i).StartsWith(path))
+                    // Every path inside the namespace is dropped from the pending list; the "::"
+                    // keeps a namespace such as VL_10 out when VL_1 is removed.
+                    if (mListForClipboard.ElementAt(i).StartsWith(path + "::"))
                     {
                         mListForClipboard.RemoveAt(i);
                         i--;
