@@ -1049,8 +1049,10 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             if (mCurrentView == statViews.kGroupByStatVar && IsSysVarDefine(((ISVStatisticValues)oStatisticValues).GetSVFullPath()))
             {
                 Image image = new Bitmap(oImage);
-                Graphics dc = Graphics.FromImage(image);
-                dc.DrawImage(moSVOverlay, new Point(-1, -1));
+                using (Graphics dc = Graphics.FromImage(image))
+                {
+                    dc.DrawImage(moSVOverlay, new Point(-1, -1));
+                }
                 return image;
             }
             else
@@ -1918,9 +1920,14 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
         /// <returns>If the Windows Message m was processed.</returns>
         protected override bool ProcessKeyPreview(ref Message m)
         {
-            // Shortcuts fire only with exactly that modifier: Ctrl+C copies, and Shift with numpad
-            // * or - expands or collapses the selection. Other keys go to the base handling.
+            // Shortcuts fire on key-down only, with exactly that modifier: Ctrl+C copies, and Shift
+            // with numpad * or - expands or collapses the selection. Other keys go to the base
+            // handling.
             Keys key = (Keys)(int)m.WParam;
+            if (m.Msg != 0x100) // WM_KEYDOWN
+            {
+                return base.ProcessKeyPreview(ref m);
+            }
             if (ModifierKeys == Keys.Control && key == Keys.C)
             {
                 copyToClipboard();
@@ -2510,7 +2517,6 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                         if (row.ParentElement == null || row.ParentElement.ParentElement == null)
                         {
                             // Min. Bag VL row found
-                            numberOfSelectedColumns--;
                             continue;
                         }
                     }
