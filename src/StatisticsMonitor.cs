@@ -307,7 +307,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
         throw new ArgumentNullException("error");
       }
       // Line breaks are replaced so that each error stays on a single line in the write window.
-      mApplication.WriteWindow.Write(56u, 29u, new string[] { error.Replace("\n", " ") });
+      mApplication.WriteWindow.Write(Utils.kWriteWindowCodeAFDX, Utils.kWriteWindowCodeError, new string[] { error.Replace("\n", " ") });
     }
 
     /// <summary>

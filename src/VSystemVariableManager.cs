@@ -62,7 +62,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             if (IsSysVarDefine(fullPath))
             {
                 string msg = Utils.GetSpecialText("SystemVariable") + " '" + fullPath + "' " + Utils.GetSpecialText("AlreadyExist");
-                mApplication.WriteWindow.Write(56, 29, new string[] { Utils.GetSpecialText("AFDXVLStatistics") + " : " + msg });
+                mApplication.WriteWindow.Write(Utils.kWriteWindowCodeAFDX, Utils.kWriteWindowCodeError, new string[] { Utils.GetSpecialText("AFDXVLStatistics") + " : " + msg });
                 return false;
             }
             SVDefinitionParameter parameter;
