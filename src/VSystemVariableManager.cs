@@ -66,7 +66,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                 return false;
             }
             SVDefinitionParameter parameter;
-            if (type == SVDataType.D_DOUBLE)
+            if (type == SVDataType.SVDataTypeDouble)
             {
                 // Both the double and the integer branch pass a minimum and maximum of 0.
                 parameter = new SVDefinitionParameter(fullPath, AnlyzLocalType.Network, true, handleSV, 0d, 0d, (double?)null);

@@ -42,8 +42,7 @@ namespace Vector.CANoe.SystemVariables
     public enum SVDataType
     {
         SVDataTypeInteger = 0,
-        SVDataTypeDouble = 1,
-        D_DOUBLE = SVDataTypeDouble
+        SVDataTypeDouble = 1
     }
 
     /// <summary>Where a variable is local to.</summary>
