@@ -75,7 +75,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             this.btnHelp.Name = "btnHelp";
             this.btnHelp.UseVisualStyleBackColor = true;
             this.btnHelp.Click += new System.EventHandler(this.BtnHelp_Click);
-            this.btnHelp.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.ConfigForm_HelpRequested);
+            this.btnHelp.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.AFDXVLCreateSysVarDlg_HelpRequested);
             // 
             // cbESSelection
             // 
@@ -186,7 +186,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             this.MinimizeBox = false;
             this.Name = "AFDXVLCreateSysVarDlg";
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.AFDXVLCreateSysVarDlg_FormClosed);
-            this.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.ConfigForm_HelpRequested);
+            this.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.AFDXVLCreateSysVarDlg_HelpRequested);
             this.ResumeLayout(false);
             this.PerformLayout();
 

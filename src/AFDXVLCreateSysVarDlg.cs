@@ -208,7 +208,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             this.ShowCreateSysVarHelpPage();
         }
 
-        private void ConfigForm_HelpRequested(object sender, HelpEventArgs hlpevent)
+        private void AFDXVLCreateSysVarDlg_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
             this.ShowCreateSysVarHelpPage();
         }

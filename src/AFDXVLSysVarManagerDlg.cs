@@ -525,7 +525,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             AFDXStatisticsMonitor.ShowSysVarHelpPage();
         }
 
-        private void ConfigForm_HelpRequested(object sender, HelpEventArgs hlpevent)
+        private void AFDXVLSysVarManagerDlg_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
             AFDXStatisticsMonitor.ShowSysVarHelpPage();
         }
@@ -627,7 +627,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             return base.ProcessCmdKey(ref msg, keyData);
         }
 
-        private void AFDXVLSysVarManagerDlg_Opening(object sender, EventArgs e)
+        private void AFDXVLSysVarManagerDlg_Shown(object sender, EventArgs e)
         {
             ReloadSysVarTree();
         }
@@ -995,9 +995,9 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             this.Name = "AFDXVLSysVarManagerDlg";
             this.ShowInTaskbar = false;
             this.FormClosed += new FormClosedEventHandler(this.AFDXVLSysVarManager_FormClosed);
-            this.Shown += new EventHandler(this.AFDXVLSysVarManagerDlg_Opening);
+            this.Shown += new EventHandler(this.AFDXVLSysVarManagerDlg_Shown);
             this.VisibleChanged += new EventHandler(this.AFDXVLSysVarManagerDlg_VisibleChanged);
-            this.HelpRequested += new HelpEventHandler(this.ConfigForm_HelpRequested);
+            this.HelpRequested += new HelpEventHandler(this.AFDXVLSysVarManagerDlg_HelpRequested);
             this.Resize += new EventHandler(this.AFDXVLSysVarManagerDlg_Resize);
             this.sysVarContextMenuStrip.ResumeLayout(false);
             this.AFDXVLStatisticToolStrip1.ResumeLayout(false);
