@@ -538,11 +538,6 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             }
         }
 
-        /// <summary>
-        /// The menu items are reached by position, following the order set in InitializeComponent:
-        /// 0 is delete, 3 is collapse selected, and 5 is expand selected. Reordering the menu
-        /// breaks this.
-        /// </summary>
         private void ManagedContextMenu()
         {
             TreeNode curSysVarNode = treeViewAFDXSysVars.SelectedNode;
@@ -555,24 +550,24 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                 // the node is expanded, and expand when it is collapsed. Leaves get neither.
                 if (curSysVarNode.IsExpanded)
                 {
-                    sysVarContextMenuStrip.Items[5].Enabled = false;
-                    sysVarContextMenuStrip.Items[3].Enabled = true;
+                    sysVarContextMenuStripExpandSelected.Enabled = false;
+                    sysVarContextMenuStripCollapseSelected.Enabled = true;
                 }
                 else
                 {
-                    sysVarContextMenuStrip.Items[5].Enabled = true;
-                    sysVarContextMenuStrip.Items[3].Enabled = false;
+                    sysVarContextMenuStripExpandSelected.Enabled = true;
+                    sysVarContextMenuStripCollapseSelected.Enabled = false;
                 }
             }
             else
             {
-                sysVarContextMenuStrip.Items[5].Enabled = false;
-                sysVarContextMenuStrip.Items[3].Enabled = false;
+                sysVarContextMenuStripExpandSelected.Enabled = false;
+                sysVarContextMenuStripCollapseSelected.Enabled = false;
             }
 
             try
             {
-                sysVarContextMenuStrip.Items[0].Text = Utils.GetSpecialText(toolStripStr);
+                sysVarContextMenuStripDelete.Text = Utils.GetSpecialText(toolStripStr);
             }
             catch (Exception e)
             {
