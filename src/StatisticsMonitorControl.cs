@@ -730,20 +730,20 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                             // The statistic row is looked up by network statistic ID under the ES.
                             // Its name is then overwritten with the statistic text, because
                             // GetGridRow labels it from the node values.
-                            GridRow oVLRow = GetGridRow(ESRow.NestedRows, oNetworkStatistic.Id, (IAFDXStatisticValues)nodeStatistic.Statistics, moEmptyBitmap, bDoViewPortCheck, bShowValues, bType, SortType.kStatistics);
-                            oVLRow.Cells[0].Text = oNetworkStatistic.Statistics.Text;
-                            oVLRow.Tag = oCurrStatistic;
+                            GridRow oStatisticRow = GetGridRow(ESRow.NestedRows, oNetworkStatistic.Id, (IAFDXStatisticValues)nodeStatistic.Statistics, moEmptyBitmap, bDoViewPortCheck, bShowValues, bType, SortType.kStatistics);
+                            oStatisticRow.Cells[0].Text = oNetworkStatistic.Statistics.Text;
+                            oStatisticRow.Tag = oCurrStatistic;
                             foreach (IFrameStatistic frameStatistic in nodeStatistic.FrameStatistics)
                             {
                                 IAFDXStatisticValues oStatisticValues = (IAFDXStatisticValues)frameStatistic.Statistics;
 
-                                GridRow oESRow = GetGridRow(oVLRow.NestedRows, frameStatistic.FrameId, (IAFDXStatisticValues)frameStatistic.Statistics, moVLBitmap, bDoViewPortCheck, true, bType, SortType.kAlphabetic);
-                                oActiveRows.Add(oESRow);  ///innermost rows: ES (children 3.x)
-                                Statistic oESStatistic = new Statistic(frameStatistic.FrameId, frameStatistic.Statistics.Text);
-                                oESStatistic.StatisticValues = oStatisticValues;
-                                oESRow.Tag = oESStatistic;
+                                GridRow oVLRow = GetGridRow(oStatisticRow.NestedRows, frameStatistic.FrameId, (IAFDXStatisticValues)frameStatistic.Statistics, moVLBitmap, bDoViewPortCheck, true, bType, SortType.kAlphabetic);
+                                oActiveRows.Add(oVLRow);  ///innermost rows: VL (children 3.x)
+                                Statistic oVLStatistic = new Statistic(frameStatistic.FrameId, frameStatistic.Statistics.Text);
+                                oVLStatistic.StatisticValues = oStatisticValues;
+                                oVLRow.Tag = oVLStatistic;
                             }
-                            oActiveRows.Add(oVLRow);  ///inner rows (children 2.x)
+                            oActiveRows.Add(oStatisticRow);  ///inner rows (children 2.x)
                             oActiveRows.Add(ESRow);      ///marker-rows (children 1.x)
                         }
                     }
@@ -802,7 +802,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                                 // The leaf row carries the statistic's name and ID under its VL,
                                 // so each VL lists one row per shown statistic in ID order.
                                 GridRow destinationRow = GetGridRow(oVLRow.NestedRows, networkStatistic.Id, (IAFDXStatisticValues)frameStatistic.Statistics, moEmptyBitmap, bDoViewPortCheck, true, bType, SortType.kStatistics);
-                                oActiveRows.Add(destinationRow);  ///innermost rows: ES (children 3.x)
+                                oActiveRows.Add(destinationRow);  ///innermost rows: statistics (children 3.x)
                                 destinationRow.Cells[0].Text = networkStatistic.Statistics.Text;
                                 // This shared Statistic object receives the values of the last
                                 // frame processed. Each leaf row's own values come from
@@ -1222,26 +1222,26 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                                     nodeIndexDictionary.Add(nodeStatistic.NodeIndex, ESRow);
                                 }
                                 bShowValues = ((oCurrentStatistic.ID == (uint)StatisticAttribute.AttributeType.kAFDXVLMinBag ? false : true));
-                                GridRow oVLRow = GetGridRowAllChannels(ESRow.NestedRows, channelStatistic.Channel, networkStatistic.Id, nodeStatistic.Statistics, moEmptyBitmap, bDoViewPortCheck, bShowValues, bType, SortType.kStatistics);
+                                GridRow oStatisticRow = GetGridRowAllChannels(ESRow.NestedRows, channelStatistic.Channel, networkStatistic.Id, nodeStatistic.Statistics, moEmptyBitmap, bDoViewPortCheck, bShowValues, bType, SortType.kStatistics);
                                 
-                                oVLRow.Cells[0].Text = networkStatistic.Statistics.Text;
-                                oVLRow.Tag = oCurrentStatistic;
+                                oStatisticRow.Cells[0].Text = networkStatistic.Statistics.Text;
+                                oStatisticRow.Tag = oCurrentStatistic;
                                 foreach (IFrameStatistic frameStatistic in nodeStatistic.FrameStatistics)
                                 {
                                     ISVStatisticValues oStatisticValues = (ISVStatisticValues)frameStatistic.Statistics;
-                                    GridRow oESRow = GetGridRowAllChannels(oVLRow.NestedRows, channelStatistic.Channel, frameStatistic.FrameId, frameStatistic.Statistics, moVLBitmap, bDoViewPortCheck, true, bType, SortType.kAlphabetic);
+                                    GridRow oVLRow = GetGridRowAllChannels(oStatisticRow.NestedRows, channelStatistic.Channel, frameStatistic.FrameId, frameStatistic.Statistics, moVLBitmap, bDoViewPortCheck, true, bType, SortType.kAlphabetic);
                                     
-                                    aActiveRows.Add(oESRow);  ///innermost rows: ES (children 3.x)
-                                    Statistic oESStatistic = new Statistic(frameStatistic.FrameId, frameStatistic.Statistics.Text);
-                                    oESStatistic.StatisticValues = (IAFDXStatisticValues)oStatisticValues;
-                                    oESRow.Tag = oESStatistic;
+                                    aActiveRows.Add(oVLRow);  ///innermost rows: VL (children 3.x)
+                                    Statistic oVLStatistic = new Statistic(frameStatistic.FrameId, frameStatistic.Statistics.Text);
+                                    oVLStatistic.StatisticValues = (IAFDXStatisticValues)oStatisticValues;
+                                    oVLRow.Tag = oVLStatistic;
 
-                                    if (oESRow.Cells[0].Tag == null || HasSymbolicName(oESStatistic.Text))
+                                    if (oVLRow.Cells[0].Tag == null || HasSymbolicName(oVLStatistic.Text))
                                     {
-                                        oESRow.Cells[0].Tag = oESStatistic;
+                                        oVLRow.Cells[0].Tag = oVLStatistic;
                                     }
                                 }
-                                aActiveRows.Add(oVLRow);  ///inner rows (children 2.x)
+                                aActiveRows.Add(oStatisticRow);  ///inner rows (children 2.x)
                                 aActiveRows.Add(ESRow);      ///marker-rows (children 1.x)
                             }
                         }
@@ -1305,7 +1305,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                                     }
 
                                     GridRow destinationRow = GetGridRowAllChannels(oVLRow.NestedRows, channelStatistic.Channel, networkStatistic.Id, frameStatistic.Statistics, moEmptyBitmap, bDoViewPortCheck, true, bType, SortType.kStatistics);
-                                    aActiveRows.Add(destinationRow);  ///innermost rows: ES (children 3.x)
+                                    aActiveRows.Add(destinationRow);  ///innermost rows: statistics (children 3.x)
                                     destinationRow.Cells[0].Text = networkStatistic.Statistics.Text;
 
                                     oCurrentStatistic.StatisticValues = (IAFDXStatisticValues)frameStatistic.Statistics;
