@@ -985,8 +985,8 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
         {
             String name = ParseStatisticLabel(oStatisticValues.Text);
             // The cells array size must stay equal to kColCount, because the clipboard and
-            // context-menu code use a stride of 8 per row.
-            GridCell[] cells = new GridCell[8];  
+            // context-menu code use a stride of kColCount per row.
+            GridCell[] cells = new GridCell[(int)gridColumn.kColCount];  
             cells[(int)gridColumn.kColName] = new GridCell(name, GetSVOverlayedImage(oStatisticValues, oImage));
             cells[(int)gridColumn.kColType] = new GridIntegerCell((int)bType); 
             cells[(int)gridColumn.kColPos] = new GridCell();  //added because there is an exception index out of range for doubleCell later
@@ -1610,9 +1610,8 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             // create new AFDX channel columns if necessary
             for (int j = 1 + this.mAllChannelGridCols.Count; j < (1 + numberOfChannels); j++)
             {
-                // The header is numbered from 1: j - 1 + 1 equals j, the column index, which is
-                // also the channel number.
-                GridColumn column = new GridColumn(StatMonResources.STR_BUS_TYPE + " " + (j-1+1));
+                // The column index j is also the channel number.
+                GridColumn column = new GridColumn(StatMonResources.STR_BUS_TYPE + " " + j);
                 column.AllowEditing = false;
                 column.AllowReorder = false;
                 column.AutoSizeIncludeHeader = true;
@@ -2254,9 +2253,10 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                 {
                     cellIndex++;
 
-                    // A stride of 8 matches the single-channel row layout from GetNewGridRow, so
-                    // GetCells must return every selected row's cells in selection order.
-                    GridIntegerCell colTypeCell = cells[((cellIndex*8) + (int)gridColumn.kColType)] as GridIntegerCell;
+                    // A stride of kColCount matches the single-channel row layout from
+                    // GetNewGridRow, so GetCells must return every selected row's cells in
+                    // selection order.
+                    GridIntegerCell colTypeCell = cells[((cellIndex * (int)gridColumn.kColCount) + (int)gridColumn.kColType)] as GridIntegerCell;
                     StatisticAttribute.AttributeType bType = (StatisticAttribute.AttributeType) colTypeCell.GetValue();
                     
                     ///Don't add Max. value of "Min. Bag" to the list of statistic 
@@ -2508,7 +2508,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                 foreach (GridRow row in this.mExtendedSandGrid.SelectedElements)
                 {
                     cellIndex++;
-                    GridIntegerCell colTypeCell = cells[((cellIndex * 8) + (int)gridColumn.kColType)] as GridIntegerCell;
+                    GridIntegerCell colTypeCell = cells[((cellIndex * (int)gridColumn.kColCount) + (int)gridColumn.kColType)] as GridIntegerCell;
                     StatisticAttribute.AttributeType bType = (StatisticAttribute.AttributeType)colTypeCell.GetValue();
 
                     ///Don't add Max. value of "Min. Bag" to statistic

@@ -132,9 +132,9 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             
                 GridRow row = (GridRow)elt;
                 GridCellCollection gridCells = row.Cells;
-                // Cell 7 of a statistic row must hold a boxed AttributeType; any other row or
-                // value type throws InvalidCastException.
-                return (StatisticAttribute.AttributeType)gridCells[7].GetValue();
+                // The type cell of a statistic row must hold a boxed AttributeType; any other row
+                // or value type throws InvalidCastException.
+                return (StatisticAttribute.AttributeType)gridCells[(int)StatisticsMonitorControl.gridColumn.kColType].GetValue();
         }
         /// <summary>
         /// Check if the Bus System Variable contains a deprecated component:  
