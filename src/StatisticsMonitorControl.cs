@@ -632,7 +632,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                     {
                         // Top-level and ES rows of Min. BAG show n/a, while VL rows always pass
                         // true and show values.
-                        bShowValues = ((oCurrStatistic.ID == (uint)StatisticAttribute.AttributeType.kAFDXVLMinBag ? false : true));
+                        bShowValues = oCurrStatistic.ID != (uint)StatisticAttribute.AttributeType.kAFDXVLMinBag;
 
                         ///get back the existing marker-row of "Total" or the newly created one
                         GridRow oCurrentRow = GetGridRow(mExtendedSandGrid.Rows, oCurrStatistic.ID, (IAFDXStatisticValues)oNetworkStatistic.Statistics, moEmptyBitmap, bDoViewPortCheck, bShowValues, bType, SortType.kStatistics);
@@ -726,7 +726,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                                 ESRow.Tag = oESStatistic;
                                 nodeIndexDictionary.Add(nodeStatistic.NodeIndex, ESRow);
                             }
-                            bShowValues = ((oCurrStatistic.ID == (uint)StatisticAttribute.AttributeType.kAFDXVLMinBag ? false : true));
+                            bShowValues = oCurrStatistic.ID != (uint)StatisticAttribute.AttributeType.kAFDXVLMinBag;
                             // The statistic row is looked up by network statistic ID under the ES.
                             // Its name is then overwritten with the statistic text, because
                             // GetGridRow labels it from the node values.
@@ -861,8 +861,6 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             {
                 return kNullValueString;
             }
-
-            format = "0";
 
             return value.ToString(format);
         }
@@ -1101,7 +1099,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                         StatisticAttribute.AttributeType bType = (StatisticAttribute.AttributeType)oCurrentStatistic.ID;
                         if (oCurrentStatistic.Show)
                         {
-                            bShowValues = ((oCurrentStatistic.ID == (uint)StatisticAttribute.AttributeType.kAFDXVLMinBag ? false : true));
+                            bShowValues = oCurrentStatistic.ID != (uint)StatisticAttribute.AttributeType.kAFDXVLMinBag;
 
                             ///get back the existing marker-row of "Total" or the newly created one
                             GridRow oCurrentRow = GetGridRowAllChannels(this.mExtendedSandGrid.Rows, channelStatistic.Channel, oCurrentStatistic.ID, networkStatistic.Statistics, moEmptyBitmap, bDoViewPortCheck, bShowValues, bType, SortType.kStatistics);
@@ -1221,7 +1219,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                                     ESRow.Tag = oESStatistic;
                                     nodeIndexDictionary.Add(nodeStatistic.NodeIndex, ESRow);
                                 }
-                                bShowValues = ((oCurrentStatistic.ID == (uint)StatisticAttribute.AttributeType.kAFDXVLMinBag ? false : true));
+                                bShowValues = oCurrentStatistic.ID != (uint)StatisticAttribute.AttributeType.kAFDXVLMinBag;
                                 GridRow oStatisticRow = GetGridRowAllChannels(ESRow.NestedRows, channelStatistic.Channel, networkStatistic.Id, nodeStatistic.Statistics, moEmptyBitmap, bDoViewPortCheck, bShowValues, bType, SortType.kStatistics);
                                 
                                 oStatisticRow.Cells[0].Text = networkStatistic.Statistics.Text;
@@ -2534,8 +2532,8 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                 }
             }
             bool mixed = !allSVNotDefined && !allSVDefined;
-            createSystemVariableToolStripMenuItem.Enabled = ((numberOfSelectedColumns > 0) && (allSVNotDefined ? true : mixed));
-            destroySystemVariableToolStripMenuItem.Enabled = ((numberOfSelectedColumns > 0) && (allSVDefined ? true : mixed));
+            createSystemVariableToolStripMenuItem.Enabled = ((numberOfSelectedColumns > 0) && (allSVNotDefined || mixed));
+            destroySystemVariableToolStripMenuItem.Enabled = ((numberOfSelectedColumns > 0) && (allSVDefined || mixed));
             copyAsSystemVariableToClipboardToolStripMenuItem.Enabled = atLeastOneColumnReached;
             SetShowOnlyConnectedContextMenuStripStatusAndText();
         }
@@ -2610,7 +2608,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             using (AFDXVLSysVarManagerDlg dlg = new AFDXVLSysVarManagerDlg(mStatisticsMonitor, SelectedAFDXChannel))
             {
                 dlg.LoadESAndVL(); // need to read the already registered ESand VLs
-                DialogResult result = dlg.ShowDialog();
+                dlg.ShowDialog();
             }
         }
 
