@@ -11,7 +11,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
     {
         public static event defineSVEventHandler DefineSVEventHandler;
 
-        public AFDXVLCreateSysVarDlg(StatisticsMonitor statMonitor, string selectedElt, Dictionary<string, string> sESList, Dictionary<string, string> sVLList, ref List<string> definedToCancelInMainDialog, List<string> undifinedWaitingForCancelInMainDialog)
+        public AFDXVLCreateSysVarDlg(StatisticsMonitor statMonitor, string selectedElt, Dictionary<string, string> sESList, Dictionary<string, string> sVLList, ref List<string> definedToCancelInMainDialog, List<string> undefinedWaitingForCancelInMainDialog)
         {
             InitializeComponent();
 
@@ -21,7 +21,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             svVLList = sVLList;
 
             svDefinedToCancelInMainDialog = definedToCancelInMainDialog;
-            svUndifinedWaitingForCancelInMainDialog = undifinedWaitingForCancelInMainDialog;
+            svUndefinedWaitingForCancelInMainDialog = undefinedWaitingForCancelInMainDialog;
 
             LoadComboBoxFromSysVar();
             AutoSelect(selectedElt);
@@ -308,7 +308,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
 
                 // A variable that the main dialog is still waiting to undefine is already counted
                 // there, so it is not added to the main dialog's define list a second time.
-                if (svUndifinedWaitingForCancelInMainDialog.Contains(sv) == false)
+                if (svUndefinedWaitingForCancelInMainDialog.Contains(sv) == false)
                 {
                     svDefinedToCancelInMainDialog.Add(sv);
                 }
@@ -436,7 +436,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             return bResult;
         }
 
-        private bool SelectedESIsValid(bool updateLblSysVAr)
+        private bool SelectedESIsValid(bool updateLblSysVar)
         {
             bool result = true;
 
@@ -507,7 +507,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                 }
             }
 
-            if (updateLblSysVAr == true)
+            if (updateLblSysVar == true)
             {
                 // The ES part is appended even when it is invalid, so the preview still shows what
                 // the user typed.
@@ -597,6 +597,6 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
         private StatisticsMonitor mStatMonitor;
 
         private List<string> svDefinedToCancelInMainDialog;
-        private List<string> svUndifinedWaitingForCancelInMainDialog;
+        private List<string> svUndefinedWaitingForCancelInMainDialog;
     }
 }

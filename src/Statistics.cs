@@ -92,11 +92,11 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
         /// <summary>
         /// A null item is rejected here because its key cannot be read.
         /// </summary>
-        protected override UInt32 GetKeyForItem(Statistic oStatisitic) {
-            if (oStatisitic == null) {
-                throw new ArgumentNullException("oStatisitic");
+        protected override UInt32 GetKeyForItem(Statistic oStatistic) {
+            if (oStatistic == null) {
+                throw new ArgumentNullException("oStatistic");
             }
-            return oStatisitic.ID;
+            return oStatistic.ID;
         }
     }
     #endregion Statistics

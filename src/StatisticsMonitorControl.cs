@@ -98,7 +98,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
         private bool mIsAllChannelsMode;
         private bool mStatisticsPaused;
         private bool mOwnDragStillInProgress = false;
-        private StatisticsMonitor moStatisitcMonitor;
+        private StatisticsMonitor moStatisticsMonitor;
         private bool mOptimizeRefresh;
         private bool mbDeactivated = false;
         private ushort _selectedAFDXChannel = 0;
@@ -200,10 +200,10 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
 
         internal StatisticsMonitor mStatisticsMonitor
         {
-            get { return moStatisitcMonitor; }
+            get { return moStatisticsMonitor; }
             private set
             {
-                moStatisitcMonitor = value;
+                moStatisticsMonitor = value;
             }
         }
 
@@ -616,12 +616,12 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
         /// only if its system variable is defined. An ES row is kept if its own variable is defined
         /// or any VL under it was kept, and the total row follows the same rule one level up.
         /// </summary>
-        internal void UpdateStatisticRowsStatVarView(IChannelStatistics oChannelStatisic, ref List<GridRow> oActiveRows, bool bDoViewPortCheck)
+        internal void UpdateStatisticRowsStatVarView(IChannelStatistics oChannelStatistic, ref List<GridRow> oActiveRows, bool bDoViewPortCheck)
         {
             bool bShowValues = false;
 
             // sum up all vl
-            foreach (INetworkStatistic oNetworkStatistic in oChannelStatisic.NetworkStatistics) 
+            foreach (INetworkStatistic oNetworkStatistic in oChannelStatistic.NetworkStatistics) 
             {  
                 if (mStatisticsMonitor.Statistics.Contains(oNetworkStatistic.Id))
                 {
@@ -699,14 +699,14 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
         /// Builds the ES view: ES → statistic → VL. The dictionary ensures that one ES row is
         /// shared by all statistics of the same node index within this refresh.
         /// </summary>
-        internal void UpdateStatisticRowsESView(IChannelStatistics oChannelStatisic, ref List<GridRow> oActiveRows, bool bDoViewPortCheck)
+        internal void UpdateStatisticRowsESView(IChannelStatistics oChannelStatistic, ref List<GridRow> oActiveRows, bool bDoViewPortCheck)
         {
             bool bShowValues = false;
 
             Dictionary<uint, GridRow> nodeIndexDictionary = new Dictionary<uint, GridRow>();
 
             // iterate over all nodes to sum up the statistics of each VL
-            foreach (INetworkStatistic oNetworkStatistic in oChannelStatisic.NetworkStatistics)
+            foreach (INetworkStatistic oNetworkStatistic in oChannelStatistic.NetworkStatistics)
             { 
                 if (mStatisticsMonitor.Statistics.Contains(oNetworkStatistic.Id))
                 {
@@ -756,12 +756,12 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
         /// across statistics, while the VL rows are shared only within one node's frame list,
         /// because ESDictionary is rebuilt per node.
         /// </summary>
-        internal void UpdateStatisticRowsVLView(IChannelStatistics oChannelStatisic, ref List<GridRow> oActiveRows, bool bDoViewPortCheck)
+        internal void UpdateStatisticRowsVLView(IChannelStatistics oChannelStatistic, ref List<GridRow> oActiveRows, bool bDoViewPortCheck)
         {
             Dictionary<uint, GridRow> networkIndexDictionary = new Dictionary<uint, GridRow>();
 
             // iterate over all nodes to sum up the statistics of each VL
-            foreach (INetworkStatistic networkStatistic in oChannelStatisic.NetworkStatistics)
+            foreach (INetworkStatistic networkStatistic in oChannelStatistic.NetworkStatistics)
             {
                 if (mStatisticsMonitor.Statistics.Contains(networkStatistic.Id))
                 {
@@ -2359,7 +2359,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                                 else
                                 {
                                     string errorMsg = Utils.GetSpecialText("SystemVariable") + " '" + path + "' " + Utils.GetSpecialText("AlreadyExist");
-                                    this.moStatisitcMonitor.PushError(Utils.GetSpecialText("AFDXVLStatistics") + " : " + errorMsg);
+                                    this.moStatisticsMonitor.PushError(Utils.GetSpecialText("AFDXVLStatistics") + " : " + errorMsg);
                                 }
                             }
                         }
@@ -2383,7 +2383,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                             else
                             {
                                 string errorMsg = Utils.GetSpecialText("SystemVariable") + " '" + path + "' " + Utils.GetSpecialText("AlreadyExist");
-                                this.moStatisitcMonitor.PushError(Utils.GetSpecialText("AFDXVLStatistics") + " : " + errorMsg);
+                                this.moStatisticsMonitor.PushError(Utils.GetSpecialText("AFDXVLStatistics") + " : " + errorMsg);
 
                             }
                         }
@@ -2412,7 +2412,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                             if (!this.mStatisticsMonitor.mSystemVariableManager.UndefineSysVar(path, false))
                             {
                                 string errorMsg = Utils.GetSpecialText("SystemVariable") + "  '" + path + "' " + Utils.GetSpecialText("CannotDelete");
-                                moStatisitcMonitor.PushError(Utils.GetSpecialText("AFDXVLStatistics") + " : " + errorMsg);
+                                moStatisticsMonitor.PushError(Utils.GetSpecialText("AFDXVLStatistics") + " : " + errorMsg);
                             }
                             else
                             {
@@ -2432,7 +2432,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                         if (!this.mStatisticsMonitor.mSystemVariableManager.UndefineSysVar(path, false))
                         {
                             string errorMsg = Utils.GetSpecialText("SystemVariable") + "  '" + path + "' " + Utils.GetSpecialText("CannotDelete");
-                            moStatisitcMonitor.PushError(Utils.GetSpecialText("AFDXVLStatistics") + " : " + errorMsg);
+                            moStatisticsMonitor.PushError(Utils.GetSpecialText("AFDXVLStatistics") + " : " + errorMsg);
                         }
                         else
                         {
