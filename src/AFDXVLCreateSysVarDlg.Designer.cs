@@ -17,7 +17,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             {
                 components.Dispose();
             }
-            AFDXVLSysVarManagerDlg.UndefineSVEventHandler -= GetSysVarPreview;
+            AFDXVLSysVarManagerDlg.UndefineSVEventHandler -= UpdateSysVarPreview;
             base.Dispose(disposing);
         }
 

@@ -27,7 +27,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             AutoSelect(selectedElt);
 
             //Register to events AFDXVLSysVarManagerDlg.UndefineSVEventHandler
-            AFDXVLSysVarManagerDlg.UndefineSVEventHandler += GetSysVarPreview;
+            AFDXVLSysVarManagerDlg.UndefineSVEventHandler += UpdateSysVarPreview;
         }
 
         /// <summary>
@@ -147,40 +147,40 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
         private void CbESSelection_SelectedIndexChanged(object sender,
             System.EventArgs e)
         {
-            GetSysVarPreview();
+            UpdateSysVarPreview();
         }
 
         private void CbESSelection_TextUpdate(object sender,
             System.EventArgs e)
         {
-            GetSysVarPreview();
+            UpdateSysVarPreview();
         }
 
         private void CbVLSelection_SelectedIndexChanged(object sender,
             System.EventArgs e)
         {
-            GetSysVarPreview();
+            UpdateSysVarPreview();
         }
 
         private void CbVLSelection_TextUpdate(object sender,
             System.EventArgs e)
         {
-            GetSysVarPreview();
+            UpdateSysVarPreview();
         }
 
         private void CbNetworkSelection_SelectedIndexChanged(object sender,
             System.EventArgs e)
         {
-            GetSysVarPreview();
+            UpdateSysVarPreview();
         }
 
         private void CbSVSelection_SelectedIndexChanged(object sender,
             System.EventArgs e)
         {
-            GetSysVarPreview();
+            UpdateSysVarPreview();
         }
 
-        private void GetSysVarPreview()
+        private void UpdateSysVarPreview()
         {
             if (IsComposedSysVarValid() == false)
             {
@@ -225,7 +225,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
         private void BtnApply_Click(object sender, EventArgs e)
         {
             AddNewSV();
-            GetSysVarPreview();
+            UpdateSysVarPreview();
         }
 
         private void BtnOK_Click(object sender, EventArgs e)
@@ -298,8 +298,8 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             // replaced in the box by its alias.
             if (!cbxAll.Checked)
             {
-                IsNewInput(cbESSelection, svESList);
-                IsNewInput(cbVLSelection, svVLList);
+                AddNewInput(cbESSelection, svESList);
+                AddNewInput(cbVLSelection, svVLList);
             }
 
             if (bResult == true)
@@ -319,7 +319,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
         /// Only text that is neither a known key nor an existing item is added, and it is stored
         /// with an empty alias. Empty text is ignored.
         /// </summary>
-        private static void IsNewInput(ComboBox cb, Dictionary<string, string> dict)
+        private static void AddNewInput(ComboBox cb, Dictionary<string, string> dict)
         {
             //Check if entry has no alies
             if (cb.Text.Length > 0)
@@ -355,7 +355,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
             // below the invalid name that AddNewSV puts in front of it.
             mError = "\n";
 
-            // The preview label is rebuilt from scratch on every check. GetSysVarPreview and
+            // The preview label is rebuilt from scratch on every check. UpdateSysVarPreview and
             // AddNewSV read lblSysVar.Text afterwards as the variable name, so this method must
             // run before either of them uses it.
             lblSysVar.Text = "";
@@ -576,7 +576,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
 
         private void CbxAll_CheckedChanged(object sender, EventArgs e)
         {
-            GetSysVarPreview();
+            UpdateSysVarPreview();
 
             if (cbxAll.Checked == true)
             {
