@@ -17,7 +17,7 @@ namespace AFDXStatisticsMonitor.Tests
         private const string Channel1 = "AFDX 1 - Cabin Network";
 
         [Fact]
-        public void Job13_ManagerShowsDeletesAndUndoesOnCancel()
+        public void ManagerShowsDeletesAndUndoesOnCancel()
         {
             using (HostSession session = new HostSession())
             {
@@ -92,7 +92,7 @@ namespace AFDXStatisticsMonitor.Tests
         }
 
         [Fact]
-        public void Job14_CreateDialogPresetsPreviewsDefinesAndCancelUndefines()
+        public void CreateDialogPresetsPreviewsDefinesAndCancelUndefines()
         {
             using (HostSession session = new HostSession())
             {
@@ -142,7 +142,7 @@ namespace AFDXStatisticsMonitor.Tests
         }
 
         [Fact]
-        public void Job16_ChangedChannelNameUpdatesChannelBoxKeepingSelection()
+        public void ChangedChannelNameUpdatesChannelBoxKeepingSelection()
         {
             using (HostSession session = new HostSession())
             {
@@ -161,7 +161,7 @@ namespace AFDXStatisticsMonitor.Tests
         }
 
         [Fact]
-        public void Job17_OpenedConfigurationRestoresSettingsAndRefusesBadTimer()
+        public void OpenedConfigurationRestoresSettingsAndRefusesBadTimer()
         {
             using (HostSession session = new HostSession())
             {
@@ -215,7 +215,7 @@ namespace AFDXStatisticsMonitor.Tests
         }
 
         [Fact]
-        public void Job18_F1AndHelpButtonsShowTheHelpPages()
+        public void F1AndHelpButtonsShowTheHelpPages()
         {
             using (HostSession session = new HostSession())
             {

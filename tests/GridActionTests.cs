@@ -42,7 +42,7 @@ namespace AFDXStatisticsMonitor.Tests
         }
 
         [Fact]
-        public void Job05_StatisticsDialogHidesAndShowsRowsAndMarksModified()
+        public void StatisticsDialogHidesAndShowsRowsAndMarksModified()
         {
             using (HostSession session = new HostSession())
             {
@@ -82,7 +82,7 @@ namespace AFDXStatisticsMonitor.Tests
         }
 
         [Fact]
-        public void Job09_CopyPutsSelectedRowWithParentsAndHeadersOnClipboard()
+        public void CopyPutsSelectedRowWithParentsAndHeadersOnClipboard()
         {
             using (HostSession session = OpenChannel1())
             {
@@ -99,7 +99,7 @@ namespace AFDXStatisticsMonitor.Tests
         }
 
         [Fact]
-        public void Job10_ColumnSizeFitsWidestDisplayedCellNotBelowMinimum()
+        public void ColumnSizeFitsWidestDisplayedCellNotBelowMinimum()
         {
             using (HostSession session = OpenChannel1())
             {
@@ -115,7 +115,7 @@ namespace AFDXStatisticsMonitor.Tests
         }
 
         [Fact]
-        public void Job11_SystemVariablesFromGridCreateCopyDragDestroy()
+        public void SystemVariablesFromGridCreateCopyDragDestroy()
         {
             using (HostSession session = OpenChannel1())
             {
@@ -164,7 +164,7 @@ namespace AFDXStatisticsMonitor.Tests
         }
 
         [Fact]
-        public void Job12_ShowOnlyConnectedKeepsDefinedVLRowsWithParents()
+        public void ShowOnlyConnectedKeepsDefinedVLRowsWithParents()
         {
             using (HostSession session = OpenChannel1())
             {

@@ -19,7 +19,7 @@ namespace AFDXStatisticsMonitor.Tests
         private const string MinBag = "Min. BAG [ms]";
 
         [Fact]
-        public void Job02_MeasurementRefreshesEverySecondAndStopRefreshesAllOnce()
+        public void MeasurementRefreshesEverySecondAndStopRefreshesAllOnce()
         {
             using (HostSession session = new HostSession())
             {
@@ -61,7 +61,7 @@ namespace AFDXStatisticsMonitor.Tests
         }
 
         [Fact]
-        public void Job03_ViewsRegroupCollapsedWithStatisticsInIdOrderAndNamesSorted()
+        public void ViewsRegroupCollapsedWithStatisticsInIdOrderAndNamesSorted()
         {
             const string input = @"
 channel 1
@@ -102,7 +102,7 @@ send 1 Alpha 4
         }
 
         [Fact]
-        public void Job04_AllChannelsShowsOneColumnPerChannelAndSingleChannelRestoresFive()
+        public void AllChannelsShowsOneColumnPerChannelAndSingleChannelRestoresFive()
         {
             using (HostSession session = new HostSession())
             {
@@ -121,7 +121,7 @@ send 1 Alpha 4
         }
 
         [Fact]
-        public void Job06_ExpandAndCollapseAllAndSelectedFollowedByStatisticExpanded()
+        public void ExpandAndCollapseAllAndSelectedFollowedByStatisticExpanded()
         {
             using (HostSession session = new HostSession())
             {
@@ -151,7 +151,7 @@ send 1 Alpha 4
         }
 
         [Fact]
-        public void Job07_ResetClearsSelectedChannelOrAllAndGlobalInitClearsView()
+        public void ResetClearsSelectedChannelOrAllAndGlobalInitClearsView()
         {
             using (HostSession session = new HostSession())
             {
@@ -175,7 +175,7 @@ send 1 Alpha 4
         }
 
         [Fact]
-        public void Job08_PauseStopsRefreshAndAgainResumes()
+        public void PauseStopsRefreshAndAgainResumes()
         {
             using (HostSession session = new HostSession())
             {
@@ -193,7 +193,7 @@ send 1 Alpha 4
         }
 
         [Fact]
-        public void Job15_DisplayOptionsRefreshShowSymbolicNamesSortedWithTooltip()
+        public void DisplayOptionsRefreshShowSymbolicNamesSortedWithTooltip()
         {
             using (HostSession session = new HostSession())
             {
@@ -223,7 +223,7 @@ send 1 Alpha 4
         }
 
         [Fact]
-        public void Job19_DeactivatedWindowDoesNotRefreshUntilReactivated()
+        public void DeactivatedWindowDoesNotRefreshUntilReactivated()
         {
             using (HostSession session = new HostSession())
             {

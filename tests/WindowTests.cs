@@ -7,7 +7,7 @@ namespace AFDXStatisticsMonitor.Tests
     public class WindowTests
     {
         [Fact]
-        public void Job01_WindowOpensWithChannelsColumnsTitleAndHostMembers()
+        public void WindowOpensWithChannelsColumnsTitleAndHostMembers()
         {
             using (HostSession session = new HostSession())
             {
