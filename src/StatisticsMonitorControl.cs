@@ -886,7 +886,6 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                         oRow.Cells[(int)gridColumn.kColName].SetValue(ParseStatisticLabel(oStatisticValues.Text));
                         if (bShowValues)
                         {
-                            GridCell typeCell = oRow.Cells[(int)gridColumn.kColType];
                             // Min. BAG has no meaningful average or deviation, so those columns
                             // show n/a.
                             if (bType == StatisticAttribute.AttributeType.kAFDXVLMinBag)
@@ -1350,7 +1349,6 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
 
                         if (bShowValues)
                         {
-                            GridCell typeCell = aRow.Cells[aRow.Cells.Count - 1];
                             if (bType == StatisticAttribute.AttributeType.kAFDXVLMinBag)
                             {
                                 if (double.IsNaN(aStatisticValues.Current) && !double.IsNaN(aStatisticValues.Min))
