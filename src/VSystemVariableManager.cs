@@ -33,7 +33,7 @@ namespace Vector.CANalyzer.AFDX.StatisticsMonitor
                 {
                     // Every path inside the namespace is dropped from the pending list; the "::"
                     // keeps a namespace such as VL_10 out when VL_1 is removed.
-                    if (mListForClipboard.ElementAt(i).StartsWith(path + "::"))
+                    if (mListForClipboard.ElementAt(i).StartsWith(path + Utils.kSysVarSeparator))
                     {
                         mListForClipboard.RemoveAt(i);
                         i--;
